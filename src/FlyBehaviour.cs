@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FlyBehaviour : MonoBehaviour
+{
+	public bool fly;
+}

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each job of the game run as a player runs it: the example host's scenes and commands.
+/// </summary>
+public class Jobs
+{
+	/// <summary>
+	/// Runs the commands and returns what they printed.
+	/// </summary>
+	static string Run(params string[] commands)
+	{
+		var output = new StringWriter();
+		Console.SetOut(output);
+		foreach (var c in commands)
+			Program.Command(c);
+		return output.ToString();
+	}
+
+	static GameObject Object(string name) => Engine.Objects.First(o => o.name == name && o.activeInHierarchy);
+
+	[Fact]
+	public void SplashLoadsTheMainMenuAfterOneSecondAndKeepsTheAdManager()
+	{
+		Program.Start();
+		Assert.DoesNotContain("[scene] MainMenu", Run("wait 0.9"));
+		Assert.Contains("[scene] MainMenu", Run("wait 0.2"));
+		Assert.NotNull(Object("AdManager").GetComponent<AdManager>());
+	}
+}
