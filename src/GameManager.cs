@@ -52,6 +52,7 @@ public class GameManager : MonoBehaviour
 
 	private void Start()
 	{
+		_audiosrc = GetComponent<AudioSource>();
 		pnWait.GetComponent<Image>().CrossFadeAlpha(1, 0, true);
 		Time.timeScale = 1;
 		pnWait.GetComponent<Image>().CrossFadeAlpha(0, 2, true);

@@ -23,6 +23,17 @@ public class Jobs
 		return output.ToString();
 	}
 
+	/// <summary>
+	/// From the splash screen through the menus to the GamePlay scene of that level, before its first frame.
+	/// </summary>
+	static string Play(int level, params string[] commands)
+	{
+		Program.Start();
+		Run("wait 1.1", "send Canvas BtnPlay", "send LevelSelection PressLevel " + level);
+		for (var i = 0; i < 200 && !Run("wait 0.02").Contains("[scene] GamePlay"); i++) { }
+		return Run(commands);
+	}
+
 	static GameObject Object(string name) => Engine.Objects.First(o => o.name == name && o.activeInHierarchy);
 
 	[Fact]
@@ -32,5 +43,12 @@ public class Jobs
 		Assert.DoesNotContain("[scene] MainMenu", Run("wait 0.9"));
 		Assert.Contains("[scene] MainMenu", Run("wait 0.2"));
 		Assert.NotNull(Object("AdManager").GetComponent<AdManager>());
+	}
+
+	[Fact]
+	public void HornAndSirenSound()
+	{
+		var output = Play(1, "wait 0.02", "send GameManager HornPlay", "send GameManager SirenPlay");
+		Assert.Contains("[sound] horn\n[sound] siren", output);
 	}
 }
