@@ -68,9 +68,11 @@ public static class Program
 					Engine.Frame(0.02f);
 				break;
 			case "send":
+				Engine.StartAll();
 				Find(w[1]).SendMessage(w[2], w.Length > 3 ? w[3] : null);
 				break;
 			case "touch":
+				Engine.StartAll();
 				var a = Find(w[1]);
 				var b = Find(w[2]);
 				a.SendMessage("OnTriggerEnter", b.GetComponent<Collider>(), SendMessageOptions.DontRequireReceiver);

@@ -43,14 +43,7 @@ namespace UnityEngine
 			frame++;
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
-			for (List<Component> fresh; (fresh = Live().Where(c => !c.started).ToList()).Count > 0;)
-			{
-				foreach (var c in fresh)
-				{
-					c.started = true;
-					Call(c, "Start");
-				}
-			}
+			StartAll();
 			var live = Live().ToList();
 			foreach (var c in live.Where(Alive).ToList())
 				Call(c, "FixedUpdate");
@@ -59,6 +52,22 @@ namespace UnityEngine
 			foreach (var r in routines.ToList())
 				r.Step();
 			EndFrame();
+		}
+
+		/// <summary>
+		/// Start for each component that has not started yet, including those that another Start activates;
+		/// a player's input also comes after it.
+		/// </summary>
+		public static void StartAll()
+		{
+			for (List<Component> fresh; (fresh = Live().Where(c => !c.started).ToList()).Count > 0;)
+			{
+				foreach (var c in fresh)
+				{
+					c.started = true;
+					Call(c, "Start");
+				}
+			}
 		}
 
 		/// <summary>
