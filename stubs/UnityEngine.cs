@@ -438,8 +438,6 @@ namespace UnityEngine
 		public bool allowSceneActivation = true;
 		internal string scene;
 		internal int frame;
-
-		internal override bool Waiting() => Engine.async == this;
 	}
 
 	public class Collider : Component { }
