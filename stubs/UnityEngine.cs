@@ -93,7 +93,7 @@ namespace UnityEngine
 				Object.Destroy(o);
 			building = true;
 			try { scenes[name](); } finally { building = false; }
-			foreach (var o in objects.ToList())
+			foreach (var o in SceneRoots.ToList())
 				Wake(o);
 			Console.WriteLine("[scene] " + name);
 		}

@@ -90,10 +90,11 @@ public class Jobs
 			for (var i = 1; i <= 10; i++)
 			{
 				var open = i <= unlocked + 1;
-				Assert.Equal(open, Object("Level" + i).GetComponent<Button>().interactable);
-				Assert.Equal(!open, Object("Level" + i).transform.Find("_lock").gameObject.activeSelf);
-				Assert.Equal(open, Object("Level" + i).transform.Find("Image").gameObject.activeSelf);
-				Assert.Equal(open && i == unlocked + 1, Object("Level" + i).transform.Find("Image").GetComponent<Image>().sprite?.name == "disabletrophy");
+				var button = Object("Level" + i).transform;
+				Assert.Equal(open, button.GetComponent<Button>().interactable);
+				Assert.Equal(!open, button.Find("_lock").gameObject.activeSelf);
+				Assert.Equal(open, button.Find("Image").gameObject.activeSelf);
+				Assert.Equal(open && i == unlocked + 1, button.Find("Image").GetComponent<Image>().sprite?.name == "disabletrophy");
 			}
 		}
 		Assert.Contains("[scene] Loading", Run("send LevelSelection PressLevel 3"));
