@@ -131,6 +131,8 @@ public class GameManager : MonoBehaviour
 		print("Game Over");
 		dailGamePlay.SetActive(false);
 		dailGameOver.SetActive(true);
+		// The countdown stops too, so a timeout cannot end the game a second time.
+		isLC = true;
 		StartCoroutine(WaitGameOver());
 	}
 
@@ -161,8 +163,9 @@ public class GameManager : MonoBehaviour
 		// trigger a timeout game over.
 		isLC = true;
 
-		// Unlocking is capped at the number of levels the LevelManager in the scene holds.
-		if (Preferences.Instance.UnlockLevel < FindObjectOfType<LevelManager>().Levels.Length)
+		// Only a level past those already completed unlocks one more, capped at the number of levels
+		// the LevelManager in the scene holds.
+		if (Preferences.Instance.UnlockLevel < Preferences.Instance.Level && Preferences.Instance.UnlockLevel < FindObjectOfType<LevelManager>().Levels.Length)
 		{
 			Preferences.Instance.UnlockLevel++;
 		}

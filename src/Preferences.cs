@@ -32,8 +32,8 @@ public class Preferences : MonoBehaviour
 
     private void Load()
     {
-        _sound = PlayerPrefs.GetInt("_sound");
-        _Level = PlayerPrefs.GetInt("_Level");
+        _sound = PlayerPrefs.GetInt("_sound", 1);
+        _Level = PlayerPrefs.GetInt("_Level", 1);
         _LevelUnlock = PlayerPrefs.GetInt("_LevelUnlock");
         _score = PlayerPrefs.GetInt("_score");
     }

@@ -492,7 +492,7 @@ namespace UnityEngine
 
 		static void Write(Dictionary<string, int> d) => File.WriteAllLines(file, d.Select(p => p.Key + "=" + p.Value));
 
-		public static int GetInt(string key) => Read().TryGetValue(key, out var v) ? v : 0;
+		public static int GetInt(string key, int defaultValue = 0) => Read().TryGetValue(key, out var v) ? v : defaultValue;
 
 		public static void SetInt(string key, int value)
 		{

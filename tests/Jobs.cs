@@ -208,7 +208,7 @@ public class Jobs
 			Preferences.Instance.UnlockLevel = 4;
 			var output = Play(level, "wait 0.02", "touch Player " + other, "wait 0.02");
 			Assert.True(Shown("LevelComplete") && Shown("Next") && !Shown("GamePlay"));
-			Assert.Equal(5, Preferences.Instance.UnlockLevel);
+			Assert.Equal(Math.Max(4, level), Preferences.Instance.UnlockLevel);
 			Assert.Contains("[android] ShowAD", output);
 		}
 		Assert.False(Object("Finish").GetComponent<Animator>().enabled || Object("Finish").GetComponent<MeshRenderer>().enabled);
@@ -286,8 +286,8 @@ public class Jobs
 		Assert.Equal((5, 4, 1, 7), (restarted.Level, restarted.UnlockLevel, restarted.Sound, restarted.Score));
 		Preferences.Instance.Reset();
 		restarted = (Preferences)Activator.CreateInstance(typeof(Preferences), true);
-		Assert.Equal((0, 0, 0, 0), (restarted.Level, restarted.UnlockLevel, restarted.Sound, restarted.Score));
-		Assert.Equal(0, Preferences.Instance.Level);
+		Assert.Equal((1, 0, 1, 0), (restarted.Level, restarted.UnlockLevel, restarted.Sound, restarted.Score));
+		Assert.Equal(1, Preferences.Instance.Level);
 	}
 
 	[Fact]
