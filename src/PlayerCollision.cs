@@ -14,7 +14,7 @@ public class PlayerCollision : MonoBehaviour {
     public GameObject level5Boy;
     public GameObject level6Doctor;
     public GameObject level7BoyGril;
-    GameObject Temp;
+    GameObject companion;
     public float checkCompainonDistance = 10;
     public string MsgForCompanionDistance = "Your Companion(s) is Far From you, Come with your Companion(s)";
 
@@ -41,10 +41,10 @@ public class PlayerCollision : MonoBehaviour {
                     GameManager.instance.LevelComplete();
                     break;
                 default:
-                    // Later levels need the companion stored in Temp within checkCompainonDistance
+                    // Later levels need the companion last picked up within checkCompainonDistance
                     // units; with the default 10, a companion 12 units away shows the message
                     // instead.
-                    if (Vector3.Distance(this.transform.position, Temp.transform.position) > checkCompainonDistance)
+                    if (Vector3.Distance(this.transform.position, companion.transform.position) > checkCompainonDistance)
                     {
                         // Overwrites the current level's MSg entry, then shows the briefing.
                         GameManager.instance.MSg[Preferences.Instance.Level - 1] = MsgForCompanionDistance;
@@ -88,7 +88,7 @@ public class PlayerCollision : MonoBehaviour {
                 // Hides the pickup's parent and keeps the companion for the distance check at the
                 // goal point.
                 other.transform.parent.gameObject.SetActive(false);
-                Temp = level4Girl;
+                companion = level4Girl;
                 other.gameObject.SetActive(false);
 
             }
@@ -97,7 +97,7 @@ public class PlayerCollision : MonoBehaviour {
                 level5CompPoint.SetActive(true);
                 level5Boy.SetActive(true);
                 other.transform.parent.gameObject.SetActive(false);
-                Temp = level5Boy;
+                companion = level5Boy;
                 other.gameObject.SetActive(false);
             }
             if (other.tag == "DrPoint")
@@ -105,7 +105,7 @@ public class PlayerCollision : MonoBehaviour {
                 level6CompPoint.SetActive(true);
                 level6Doctor.SetActive(true);
                 other.transform.parent.gameObject.SetActive(false);
-                Temp = level6Doctor;
+                companion = level6Doctor;
                 other.gameObject.SetActive(false);
             }
             if (other.tag == "Vehicle")
