@@ -39,7 +39,7 @@ public class GameManager : MonoBehaviour
 
 	public static GameManager instance;
 
-	private bool isLC;
+	private bool isLevelOver;
 	private int Minutes;
 	private int Seconds;
 	public Text m_text;
@@ -132,7 +132,7 @@ public class GameManager : MonoBehaviour
 		dailGamePlay.SetActive(false);
 		dailGameOver.SetActive(true);
 		// The countdown stops too, so a timeout cannot end the game a second time.
-		isLC = true;
+		isLevelOver = true;
 		StartCoroutine(WaitGameOver());
 	}
 
@@ -161,7 +161,7 @@ public class GameManager : MonoBehaviour
 		dialLevelComplete.SetActive(true);
 		// Setting this flag stops the countdown in Update, so completing a level cannot later
 		// trigger a timeout game over.
-		isLC = true;
+		isLevelOver = true;
 
 		// Only a level past those already completed unlocks one more, capped at the number of levels
 		// the LevelManager in the scene holds.
@@ -241,7 +241,7 @@ public class GameManager : MonoBehaviour
 	{
 		// The time limit is read and decremented in place per level, so the entry for
 		// Preferences.Instance.Level - 1 must exist; Level is treated as 1-based.
-		if (m_leftTime[Preferences.Instance.Level - 1] > 0f && isLC == false)
+		if (m_leftTime[Preferences.Instance.Level - 1] > 0f && isLevelOver == false)
 		{
 			m_leftTime[Preferences.Instance.Level - 1] -= Time.deltaTime;
 
