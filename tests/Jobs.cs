@@ -42,7 +42,7 @@ public class Jobs
 
 	static float LeftTime => GameManager.instance.m_leftTime[Preferences.Instance.Level - 1];
 
-	[InspectorButton("Play"), Separator("jobs"), Header("J22")]
+	[InspectorButton("Play"), Separator("jobs"), Header("Editor attributes")]
 	public int attributes;
 
 	[Fact]
